@@ -50,11 +50,11 @@ public class Dungeon
         StatisticsManager.EnemiesKilled += 1;
         RevardForEnemy();
 
-        // EnemiesKilled counts kills before the current slot, so slot EnemiesKilled - 1 is next;
-        // the dungeon ends after Size + 1 kills.
-        if (EnemiesKilled <= Size)
+        // EnemiesKilled counts the kills so far, so slot EnemiesKilled is next; the dungeon ends
+        // on the Size-th kill.
+        if (EnemiesKilled < Size)
         {
-            CurrentEnemy = DungeonEnemies[EnemiesKilled - 1];
+            CurrentEnemy = DungeonEnemies[EnemiesKilled];
             CurrentEnemy.Restart();
             return 0;
         }

@@ -311,7 +311,7 @@ public GoogleMobileAds.Api.InterstitialAd interstitial;
             if ( StatisticsManager.ItemsDropped >= 10)
             {
               // Once 10 items have dropped, the achievement is reported again on every later drop.
-              Social.ReportProgress("YOUR_ACHIEVEMENT_ID_HOARDER", 100.0f, (bool success) =>
+              Social.ReportProgress(ClickerAdventuresResources.achievement_loot_10_items, 100.0f, (bool success) =>
               {
               });
             }
@@ -660,7 +660,7 @@ public GoogleMobileAds.Api.InterstitialAd interstitial;
 
             //Achievment
             {
-              Social.ReportProgress("YOUR_ACHIEVEMENT_ID_KNOWN_BUTTON", 100.0f, (bool success) =>
+              Social.ReportProgress(ClickerAdventuresResources.achievement_fail_the_dungeon, 100.0f, (bool success) =>
               {
               });
             }
@@ -682,7 +682,7 @@ public GoogleMobileAds.Api.InterstitialAd interstitial;
 
             //Achievment
             {
-              Social.ReportProgress("YOUR_ACHIEVEMENT_ID_BUTCHER", 100.0f, (bool success) =>
+              Social.ReportProgress(ClickerAdventuresResources.achievement_kill_your_first_enemy, 100.0f, (bool success) =>
               {
               });
             }
@@ -698,7 +698,7 @@ public GoogleMobileAds.Api.InterstitialAd interstitial;
 
               //Achievment
               {
-                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_CHEAPO", 100.0f, (bool success) =>
+                Social.ReportProgress(ClickerAdventuresResources.achievement_complete_your_first_dungeon, 100.0f, (bool success) =>
                 {
                 });
               }

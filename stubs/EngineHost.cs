@@ -59,13 +59,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>As at a new run: no scene, PlayerPrefs read again from their file, no achievements recorded.</summary>
+        /// <summary>As at a new run: no scene, PlayerPrefs read again from their file, nobody signed in, no achievements recorded.</summary>
         public static void Reset()
         {
             roots.Clear();
             destroyQueue.Clear();
             pendingScene = null;
             PlayerPrefs.loadedFrom = null;
+            Social.localUser = new SocialPlatforms.Impl.LocalUser();
             Social.achievements.Clear();
         }
 

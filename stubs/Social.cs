@@ -40,7 +40,7 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
 
-        public static ILocalUser localUser { get; } = new LocalUser();
+        public static ILocalUser localUser { get; internal set; } = new LocalUser();
 
         /// <summary>Records the progress and answers true while signed in; answers false otherwise.</summary>
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
