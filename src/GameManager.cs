@@ -795,7 +795,6 @@ public GoogleMobileAds.Api.InterstitialAd interstitial;
 
     public void DungeonAdClick(int DungeonIndex)
     {
-        Player.Health -= 10;
         AdsDungeonIndex = DungeonIndex;
         // Defaults to true, so an index outside 0..4 shows no ad. An ad is shown only while the
         // chosen dungeon's button is disabled.

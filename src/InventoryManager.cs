@@ -268,10 +268,6 @@ public class InventoryManager : MonoBehaviour {
 
     public void UpgradeButtonClick() 
     {
-    // Reported before the gold check, so pressing upgrade without enough gold still unlocks it.
-    Social.ReportProgress(ClickerAdventuresResources.achievement_first_item_upgraded, 100, (bool success) => {
-        });
-
         // Gold may reach exactly zero; an upgrade that would make it negative does nothing.
         if (Player.Gold - DisplayedItem.ThisItemStats.UpgradeCost >= 0 )
         {
@@ -280,6 +276,8 @@ public class InventoryManager : MonoBehaviour {
             Player.Gold -= DisplayedItem.ThisItemStats.UpgradeCost;
 
             DisplayedItem.ThisItemStats.Upgrade();
+            Social.ReportProgress(ClickerAdventuresResources.achievement_first_item_upgraded, 100, (bool success) => {
+            });
             Text itmetxt = StatsPanel.GetComponentInChildren<Text>();
             // The stats panel text is refreshed so it shows the new values and next upgrade cost.
             itmetxt.text = DisplayedItem.GetComponent<Item>().statsText(); 

@@ -64,23 +64,6 @@ public class StatisticsManager : MonoBehaviour {
 
 
     }
-    /// <summary>
-    /// Reloads the same keys in Start, so any counts added between Awake and Start are overwritten
-    /// with the stored values.
-    /// </summary>
-    void Start()
-    {
-
-        EnemiesKilled = PlayerPrefs.GetInt("EnemiesKilled", 0);
-        DamageDealt = PlayerPrefs.GetInt("DamageDealt", 0);
-        DamageTaken = PlayerPrefs.GetInt("DamageTaken", 0);
-        DungeonsFailed = PlayerPrefs.GetInt("DungeonsFailed", 0);
-        DungeonsCleared = PlayerPrefs.GetInt("DungeonsCleared", 0);
-        ItemsDropped = PlayerPrefs.GetInt("ItemsDropped", 0);
-        GoldEarned = PlayerPrefs.GetInt("GoldEarned", 0);
-        NumberOfClicks = PlayerPrefs.GetInt("NumberOfClicks", 0);
-        CriticalHitsDealt = PlayerPrefs.GetInt("CriticalHitsDealt", 0);
-    }
 
 	/// <summary>
 	/// Text is refreshed and every counter written to PlayerPrefs each frame; PlayerPrefs.Save runs

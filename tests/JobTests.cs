@@ -160,6 +160,7 @@ public class JobTests : GameTest
         Console.SetOut(output);
         Do("click Plains Ad");
         Assert.DoesNotContain("ad shown", output.ToString());
+        Assert.Equal(Player.MaxHealth, Player.Health);
         Do("click Plains");
         Do("click Grinding");
         Assert.False(Find<Button>("Plains").interactable);
