@@ -64,8 +64,3 @@ namespace Com.Google.Android.Gms.Common.Api
     public interface GoogleApiClient { }
     public class Status { }
 }
-
-namespace Com.Google.Android.Gms.Games.Stats
-{
-    public class Stats_LoadPlayerStatsResultObject { }
-}

@@ -32,8 +32,8 @@ namespace Com.Google.Android.Gms.Games.Stats
         /// Asynchronously retrieves the current player's stats (only available for the authorized
         /// account).
         /// </summary>
-        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(
-                Com.Google.Android.Gms.Common.Api.GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResult> loadPlayerStats(
+                Com.Google.Android.Gms.Common.Api.GoogleApiClient apiClient, bool forceReload);
     }
 
     /// <summary>
@@ -69,6 +69,6 @@ namespace Com.Google.Android.Gms.Common.Api
         /// <summary>
         /// Invoked when the result is ready.
         /// </summary>
-        void onResult(R arg_Result_1);
+        void onResult(R result);
     }
 }
