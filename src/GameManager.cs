@@ -152,11 +152,11 @@ public GoogleMobileAds.Api.InterstitialAd interstitial;
             {
                 int seconds = (int)(5UL / Dungeons[i].LastEnter);
                 // Seconds since the dungeon was last left. For example, Plains (cooldown 180) left
-                // 100 seconds ago gives ticks = 100, so its button stays disabled.
+                // 100 seconds ago gives secondsPassed = 100, so its button stays disabled.
                 var diff = (ulong)DateTime.Now.Ticks - Dungeons[i].LastEnter;
-                int ticks = (int)(diff / TimeSpan.TicksPerSecond);
-                Debug.Log(ticks.ToString());
-                if (ticks <= Dungeons[i].EnteryCooldown)
+                int secondsPassed = (int)(diff / TimeSpan.TicksPerSecond);
+                Debug.Log(secondsPassed.ToString());
+                if (secondsPassed <= Dungeons[i].EnteryCooldown)
                 {
                     Dungeons[i].Button.interactable = false;
                 }
@@ -275,7 +275,7 @@ public GoogleMobileAds.Api.InterstitialAd interstitial;
 
     public void OpenStatistics()
     {
-        FindObjectOfType<StatisticsManager>().GetComponent<StatisticsManager>().StatisticsCanvas.SetActive(true);
+        FindObjectOfType<StatisticsManager>().StatisticsCanvas.SetActive(true);
         GameCanvas.SetActive(false);
 
     }
@@ -403,7 +403,7 @@ public GoogleMobileAds.Api.InterstitialAd interstitial;
                     {
                         InventoryManager.Slots[j].OccupiedBy = tempItemScript;
 
-                        tempItemScript.transform.SetParent(InventoryManager.Slots[j].ThisTransform.transform, false);
+                        tempItemScript.transform.SetParent(InventoryManager.Slots[j].ThisTransform, false);
                         InventoryManager.Slots[j].Occupied = true;
                         tempItemScript.ThisItemStats.Equiped = true;
                     }
@@ -491,9 +491,9 @@ public GoogleMobileAds.Api.InterstitialAd interstitial;
 
                 var diff = (ulong)now.Ticks - Dungeons[i].LastEnter;
 
-                int ticks = (int)(diff / TimeSpan.TicksPerSecond);
+                int secondsPassed = (int)(diff / TimeSpan.TicksPerSecond);
 
-                float timeLeft = Dungeons[i].EnteryCooldown - ticks;
+                float timeLeft = Dungeons[i].EnteryCooldown - secondsPassed;
 
                 if (timeLeft <= 0)
                 {
@@ -874,8 +874,6 @@ public GoogleMobileAds.Api.InterstitialAd interstitial;
 
     public void HandleRewardBasedVideoRewarded(object sender, GoogleMobileAds.Api.Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
         Debug.Log("The ad was successfully shown.");
         // AdsDungeonIndex is the index last set by DungeonAdClick.
         Dungeons[AdsDungeonIndex].Button.interactable = true;

@@ -184,8 +184,6 @@ public class InventoryManager : MonoBehaviour {
         {
             if (Slots[i].ItemSlotType == DisplayedItem.ThisItemStats.ItemSlot) 
             {
-                ItemSlot SheacketSlot = Slots[i];
-
                 if (Slots[i].OccupiedBy != null) 
                 {
                     Item ZapasowyPrzedmiot = Slots[i].OccupiedBy;
@@ -195,7 +193,7 @@ public class InventoryManager : MonoBehaviour {
 
                     Slots[i].OccupiedBy = DisplayedItem;
 
-                    DisplayedItem.transform.SetParent(SheacketSlot.ThisTransform.transform);
+                    DisplayedItem.transform.SetParent(Slots[i].ThisTransform);
                     Slots[i].Occupied = true;
 
                     DisplayedItem.ThisItemStats.Equiped = true;
@@ -206,7 +204,7 @@ public class InventoryManager : MonoBehaviour {
 
                     Slots[i].OccupiedBy = DisplayedItem;
 
-                    DisplayedItem.transform.SetParent(Slots[i].ThisTransform.transform);
+                    DisplayedItem.transform.SetParent(Slots[i].ThisTransform);
                     Slots[i].Occupied = true;
 
                     DisplayedItem.ThisItemStats.Equiped = true;
@@ -280,7 +278,7 @@ public class InventoryManager : MonoBehaviour {
             });
             Text itmetxt = StatsPanel.GetComponentInChildren<Text>();
             // The stats panel text is refreshed so it shows the new values and next upgrade cost.
-            itmetxt.text = DisplayedItem.GetComponent<Item>().statsText(); 
+            itmetxt.text = DisplayedItem.statsText(); 
 
 
 

@@ -179,7 +179,7 @@ public class Item : MonoBehaviour {
             else
 
         {
-            InventoryManager.DisplayedItem = this.GetComponent<Item>();
+            InventoryManager.DisplayedItem = this;
             Text itmetxt = InventoryManager.StatsPanel.GetComponentInChildren<Text>();
             itmetxt.text = statsText();
 

@@ -29,7 +29,7 @@ public class StatisticsManager : MonoBehaviour {
 
     public void BackButton()
     {
-        FindObjectOfType<GameManager>().GetComponent<GameManager>().GameCanvas.SetActive(true);
+        FindObjectOfType<GameManager>().GameCanvas.SetActive(true);
         StatisticsCanvas.SetActive(false);
 
 
