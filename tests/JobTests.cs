@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>One test a job of ../shared/JOBS.md, through the scripts as the example's scenes join them.</summary>
+/// <summary>One test a job of the game, through the scripts as the example's scenes join them.</summary>
 public class JobTests : GameTest
 {
     static ItemStats Sword(string name, int damage) => new ItemStats { Name = name, DamagePerClick = damage, Cost = 70, ItemSlot = ItemSlotType.Weapon };
@@ -15,7 +15,7 @@ public class JobTests : GameTest
     static string[] Shown() => Host.ShownItems().Select(item => item.ThisItemStats.Name).ToArray();
 
     [Fact]
-    public void J01_FirstStart()
+    public void FirstStart()
     {
         Load(0);
         Assert.False(Find<Button>("Play").interactable);
@@ -31,7 +31,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J02_ReturningPlayer()
+    public void ReturningPlayer()
     {
         PlayerPrefs.SetString("Name", "Ann");
         PlayerPrefs.SetInt("Level", 3);
@@ -50,7 +50,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J03_DeleteProgress()
+    public void DeleteProgress()
     {
         PlayerPrefs.SetString("Name", "Ann");
         SaveItems("savedInventory.gd");
@@ -69,7 +69,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J04_Start()
+    public void Start()
     {
         PlayerPrefs.SetString("Name", "Ann");
         PlayerPrefs.SetInt("Level", 2);
@@ -84,7 +84,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J05_Grinding()
+    public void Grinding()
     {
         Load(1);
         Enemy enemy = Game.CurrentDungeon.CurrentEnemy;
@@ -106,7 +106,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J06_DungeonRun()
+    public void DungeonRun()
     {
         Load(1);
         Do("click Plains");
@@ -131,7 +131,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J07_FailureAndCooldown()
+    public void FailureAndCooldown()
     {
         Load(1);
         Do("click Plains");
@@ -153,7 +153,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J08_Ad()
+    public void Ad()
     {
         Load(1);
         StringWriter output = new StringWriter();
@@ -170,7 +170,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J09_Drops()
+    public void Drops()
     {
         SaveItems("savedInventory.gd", Enumerable.Range(0, 21).Select(i => Ring("Ring " + i, 10)).ToArray());
         Load(1);
@@ -195,7 +195,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J10_ItemDetails()
+    public void ItemDetails()
     {
         SaveItems("savedInventory.gd", Ring("Steel Ring", 30));
         Load(1);
@@ -207,7 +207,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J11_Equip()
+    public void Equip()
     {
         SaveItems("savedInventory.gd", Sword("Magic Sword", 5), Sword("Steel Sword", 9));
         Load(1);
@@ -223,7 +223,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J12_SellSellAllUpgrade()
+    public void SellSellAllUpgrade()
     {
         SaveItems("savedInventory.gd", Ring("A", 30), Ring("B", 40), Ring("C", 50));
         SaveItems("savedEquipedItems.gd", Sword("Magic Sword", 5));
@@ -246,7 +246,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J13_Statistics()
+    public void Statistics()
     {
         Load(1);
         StatisticsManager.EnemiesKilled = 12345;
@@ -259,7 +259,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J14_Saves()
+    public void Saves()
     {
         SaveItems("savedInventory.gd", Ring("A", 30));
         SaveItems("savedEquipedItems.gd", Sword("Magic Sword", 5));
@@ -282,7 +282,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J15_Achievements()
+    public void Achievements()
     {
         SaveItems("savedInventory.gd", Ring("A", 30));
         SaveItems("savedEquipedItems.gd", Enum.GetValues<ItemSlotType>().Select(slot => new ItemStats { ItemSlot = slot, Equiped = true }).ToArray());
