@@ -34,11 +34,7 @@ namespace GoogleMobileAds.Api
         public void Destroy() => loaded = false;
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
-    }
+    public class Reward : EventArgs { }
 
     public class RewardBasedVideoAd
     {
@@ -52,7 +48,7 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             Console.WriteLine("Rewarded video shown");
-            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 }
